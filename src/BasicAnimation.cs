@@ -46,7 +46,7 @@ public class BasicAnimation : AnimationI
 			for(int i = 0; i < frames; i++)
 				arr[i] = af[i];
 			for(int i = 0; i < frames-1; i++)
-				arr[frames+i] = af[frames-i-1];
+				arr[frames+i] = af[frames-i-2];
 			af = arr;
 		}
 		// Reverse runs after ping-pong, so it flips the whole extended sequence.

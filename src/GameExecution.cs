@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum roundResult { NOT_OVER, PLAYER_A_WINS, PLAYER_B_WINS, DRAW };
+
 /// <summary>
 /// Tracks health, scores and hit timing while a round is active, and draws the names and health
 /// bars.

@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum GameDifficulty { NOT_SPECIFIED, EASY, NORMAL, HARD };
+public enum GameRules { NOT_SPECIFIED, BEST_OF_3 };
+public enum GameMode { SINGLE_MATCH, TOURNAMENT };
+
 /// <summary>
 /// Holds the match setup; selectedCharacter and gameMode are static so they survive scene loads.
 /// </summary>
