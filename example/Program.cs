@@ -171,8 +171,9 @@ public static class Program {
 			Input.held = keys == null ? new string[0] : keys.Split(' ');
 			Host.frame(click);
 			click = GameScene.button(args[1]);
-			if(GameScene.texts() != shown)
-				Console.WriteLine("{0,6:0.0}s  {1}", frame * Time.deltaTime, shown = GameScene.texts());
+			string texts = GameScene.texts();
+			if(texts != shown)
+				Console.WriteLine("{0,6:0.0}s  {1}", frame * Time.deltaTime, shown = texts);
 		}
 		Console.WriteLine("Level loaded: " + Application.loadedLevelName);
 		if(GameSettings.gameMode == GameMode.TOURNAMENT) {
