@@ -27,7 +27,8 @@ public class Countdown : MonoBehaviour {
 	}
 	
 	void OnGUI () {
-		if(!this.active)
+		// Runs on Repaint alone, so the delay and fades advance once a frame, not once an event.
+		if(!this.active || Event.current.type != EventType.Repaint)
 			return;
 
 		string str = string.Empty;
