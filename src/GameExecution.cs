@@ -82,12 +82,12 @@ public class GameExecution : MonoBehaviour {
 
 		// Easy makes the player take 0.8x and deal 1.2x; Hard makes the player take 1.1x and deal
 		// 0.9x. A hit of 10 on Easy costs the player 8.
-		if((int)gameFlow.gameSettings.gameDifficulty == (int)GameDifficulty.EASY)
+		if(gameFlow.gameSettings.gameDifficulty == GameDifficulty.EASY)
 		{
 			newPlayerAdamage = playerAdamage * 0.8f;
 			newPlayerBdamage = playerBdamage * 1.2f;
 		}
-		else if((int)gameFlow.gameSettings.gameDifficulty == (int)GameDifficulty.HARD)
+		else if(gameFlow.gameSettings.gameDifficulty == GameDifficulty.HARD)
 		{
 			newPlayerAdamage = playerAdamage * 1.1f;
 			newPlayerBdamage = playerBdamage * 0.9f;

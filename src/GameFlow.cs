@@ -54,7 +54,7 @@ public class GameFlow : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		//Show VsScreen at the start of the round
-		if((int)gameSettings.gameDifficulty != (int)GameDifficulty.NOT_SPECIFIED && (int)gameSettings.gameRules != (int)GameRules.NOT_SPECIFIED
+		if(gameSettings.gameDifficulty != GameDifficulty.NOT_SPECIFIED && gameSettings.gameRules != GameRules.NOT_SPECIFIED
 			&& vsScreenShown == false) {
 			vsScreenShown = true;
 			vsScreen.activate();
@@ -127,7 +127,7 @@ public class GameFlow : MonoBehaviour {
 				else
 					resetNextRound();
 			}
-			else if((int)GameSettings.gameMode == (int)GameMode.TOURNAMENT)
+			else if(GameSettings.gameMode == GameMode.TOURNAMENT)
 			{
 				
 				
@@ -161,7 +161,7 @@ public class GameFlow : MonoBehaviour {
 	
 	void OnGUI () {
 		//DifficultySelect
-		if((int)gameSettings.gameDifficulty == (int)GameDifficulty.NOT_SPECIFIED)
+		if(gameSettings.gameDifficulty == GameDifficulty.NOT_SPECIFIED)
 			selectDifficulty.selectDifficulty();
 	}
 	
