@@ -125,8 +125,7 @@ public class BasicAnimation : AnimationI
 			// in translucent black.
 			Rect shadowPos = new Rect(screenRect.x, 1 + screenRect.y + screenRect.height / 1.8f,
 			                          screenRect.width, screenRect.height - screenRect.height / 1.8f);
-			Color c = new Color(0, 0, 0, 0.4f);
-			GUI.color = c;
+			GUI.color = new Color(0, 0, 0, 0.4f);
 			GUI.DrawTextureWithTexCoords(shadowPos, getFrame(frame).getSprite(), cutFrame);
 		}
 		// Restores the tint so the sprite itself is not drawn in shadow colour.

@@ -146,10 +146,8 @@ public class GameExecution : MonoBehaviour {
 	}
 	
 	public roundResult checkIfRoundOver() {
-		GameRules gameRules = gameFlow.gameSettings.gameRules;
-		
 		// Only best of three ends rounds; any other rule always returns NOT_OVER.
-		if(gameRules == GameRules.BEST_OF_3)
+		if(gameFlow.gameSettings.gameRules == GameRules.BEST_OF_3)
 		{
 			if(playerAhealth <= 0 || playerBhealth <= 0)
 			{
