@@ -77,7 +77,7 @@ public class GameExecution : MonoBehaviour {
 	
 	public void playerHit(float playerAdamage, float playerBdamage) {
 		
-			float newPlayerAdamage;
+		float newPlayerAdamage;
 		float newPlayerBdamage;
 
 		// Easy makes the player take 0.8x and deal 1.2x; Hard makes the player take 1.1x and deal

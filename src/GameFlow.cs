@@ -29,9 +29,9 @@ public class GameFlow : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-			// Tournament mode takes both fighters and the difficulty from Tournament; other modes
-			// pick a random opponent and leave the difficulty for the player to choose.
-			if(GameSettings.gameMode == GameMode.TOURNAMENT)
+		// Tournament mode takes both fighters and the difficulty from Tournament; other modes
+		// pick a random opponent and leave the difficulty for the player to choose.
+		if(GameSettings.gameMode == GameMode.TOURNAMENT)
 		{
 			//Spawn players
 			gameSettings.playerA = (CharacterSM)Instantiate(loadSelectedCharacter(Tournament.player.navn));
@@ -59,7 +59,7 @@ public class GameFlow : MonoBehaviour {
 			vsScreenShown = true;
 			vsScreen.activate();
 		}
-		 else if(vsScreenShown == true && vsScreenDone == false && vsScreen.isFinished()) {
+		else if(vsScreenShown == true && vsScreenDone == false && vsScreen.isFinished()) {
 			vsScreenDone = true;
 		}
 		

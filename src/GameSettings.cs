@@ -20,8 +20,8 @@ public class GameSettings: MonoBehaviour
 	public int playerAwins;
 	public int playerBwins;
 	
-    public CharacterSM playerA;
-    public CharacterSM playerB;
+	public CharacterSM playerA;
+	public CharacterSM playerB;
 	
 	public CharacterSM CeliaA;
 	public CharacterSM CeliaB;
